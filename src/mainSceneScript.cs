@@ -156,7 +156,7 @@ public class mainSceneScript : MonoBehaviour
 	// first.
 	for (int i=0; i< botsCount; i++) {
 		// In free play the opponent cars follow the player's car index. With 4 bots, index 0-2
-		// gives cars 1-4, 3-5 gives cars 2-5, and above 7 gives cars 9-12.
+		// gives cars 1-4, 3-7 gives cars 2-5, and above 7 gives cars 9-12.
 		if(careerMode==0)
 		{
 			if(currentVehicleIndex<3)
@@ -167,7 +167,7 @@ public class mainSceneScript : MonoBehaviour
 				bots[i].GetComponent<CarControl>().carHealth = GameObject.Find("bot" + (i + 1).ToString() + "health");
 				bots[i].GetComponent<CarControl>().marker.GetComponent<Renderer>().material.color=Color.red;
 			}
-			if(currentVehicleIndex<6 && currentVehicleIndex>2)
+			if(currentVehicleIndex<8 && currentVehicleIndex>2)
 			{
 				bots.Add(Instantiate(Resources.Load("Cars/car"+(i+2).ToString()+"RccPrefab",typeof(GameObject)),playerResps[i+1].transform.position,playerResps[i+1].transform.rotation) as GameObject);
 				bots[i].GetComponent<CarControl>().human=false;

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class launcherScript : MonoBehaviour {
+
+	public int rocketsCount;
+}
