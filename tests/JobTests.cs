@@ -173,6 +173,7 @@ public class JobTests
 		Assert.True(car.position.z > 5);
 		Transform camera = Scene().camera.transform;
 		Assert.True(camera.position.z < car.position.z && camera.position.y > car.position.y);
+		Assert.True((camera.forward - (car.position - camera.position).normalized).magnitude < 0.01f);
 		h.Run("hold 1 740 360 97 383");
 		Assert.InRange(car.eulerAngles.y, 270, 359);
 		h.Run("hold 0.1 754 223");
