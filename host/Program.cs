@@ -65,8 +65,9 @@ public class Host
 			case "tilt": Input.acceleration = new Vector3(Number(w[1]), 0, 0); break;
 			case "wait": Frames(Number(w[1]), null, new List<Vector2>()); break;
 			case "send":
-				if (GameObject.Find(w[1]))
-					GameObject.Find(w[1]).SendMessage(w[2]);
+				GameObject target = GameObject.Find(w[1]);
+				if (target)
+					target.SendMessage(w[2]);
 				else
 					output.AppendLine("no object " + w[1]);
 				break;

@@ -172,6 +172,11 @@ public class RuleTests
 	static string Bots(params string[] prefs)
 	{
 		Race(prefs);
+		return BotNames();
+	}
+
+	static string BotNames()
+	{
 		return string.Join(",", Scene().bots.Select(b => b.name));
 	}
 
@@ -198,7 +203,7 @@ public class RuleTests
 		for (int index = 6; index <= 7; index++)
 		{
 			Host h = Race("careerMode 0", "gameMode 0", "carIndex " + index);
-			Assert.Equal(Cars(2), string.Join(",", Scene().bots.Select(b => b.name)));
+			Assert.Equal(Cars(2), BotNames());
 			Assert.Contains("texture buttonUp 660 280 160 160", h.Run("show"));
 			h.Run("wait 1.5");
 			Assert.Equal("3", Scene().countDownText.text);

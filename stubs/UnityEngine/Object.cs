@@ -94,13 +94,8 @@ namespace UnityEngine
 
 		public static void Destroy(Object o)
 		{
-			GameObject go = o as GameObject;
-			if (go == null)
-				return;
-			foreach (Transform child in go.transform.children)
-				Destroy(child.gameObject);
-			go.destroyed = true;
-			Engine.objects.Remove(go);
+			if (o is GameObject)
+				Engine.RemoveTree((GameObject)o, true);
 		}
 	}
 
