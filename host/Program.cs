@@ -185,7 +185,8 @@ public class Host
 		for (int i = 0; i < 12; i++)
 			garage.cars[i] = (GameObject)Engine.resources["Cars/car" + (i + 1) + "RccPrefab"];
 		garage.carPrices = new int[12];
-		garage.carLocked = new int[12];
+		// Cars 2, 3 and 4 stay locked until tracks 5, 10 and 15 are solved.
+		garage.carLocked = new int[] { 0, 1, 1, 1, 0, 0, 0, 0, 0, 0, 0, 0 };
 		garage.mainTexture = Gui<GUITexture>("mainTexture");
 		garage.circle = new GameObject("circle");
 	}

@@ -30,10 +30,9 @@ public class CarControl : MonoBehaviour {
 	
 	
 	/// <summary>
-	/// Static, so every car shares this one value. Each car must compute it before reading it in
-	/// the same step, or it reads another car's result.
+	/// Where this car's target lies in its own space; kept while the car reverses.
 	/// </summary>
-	public static Vector3 RelativeWaypointPosition;
+	public Vector3 RelativeWaypointPosition;
 
 	
 	
@@ -346,7 +345,7 @@ public class CarControl : MonoBehaviour {
 			
 			// waypointTime starts huge, so the wrong-way warning stays off until the first correct
 			// checkpoint. After that it waits at least 1 second.
-			if ( (col.tag == "checkpoint")&&(col.gameObject!=currentWaypointObject.gameObject)&&(human)
+			if ( (col.tag == "checkpoint")&&(col.gameObject!=currentWaypointObject)&&(human)
 			   &&(Time.time > waypointTime+1))
 			{
 				if (compas) 
@@ -359,7 +358,7 @@ public class CarControl : MonoBehaviour {
 				}
 			}
 
-					if (col.tag == "checkpoint" && col.gameObject==currentWaypointObject.gameObject)
+					if (col.tag == "checkpoint" && col.gameObject==currentWaypointObject)
 						{
 								if (col.GetComponent<wayPointScript>().nextTargets.Length  > 0)
 											{

@@ -82,10 +82,13 @@ public class changeCarScript : MonoBehaviour {
 			}
 		}
 		
-		//unlocking cars
+		//unlocking cars: car 2 reads car2open, and so on
 		for(int a=1;a<carLocked.Length;a++)
 		{
-			carLocked[a] = 0;
+			if(PlayerPrefs.GetInt("car"+(a+1).ToString()+"open")==1)
+			{
+				carLocked[a] = 0;
+			}
 		}
 		
 		Vector3 temp = mainTexture.transform.position;

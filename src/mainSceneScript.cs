@@ -401,7 +401,7 @@ public class mainSceneScript : MonoBehaviour
 	{
 		// The minimap camera stays 100 units above the player's car.
 		minimapCamera.transform.position=new Vector3(currentVhicle.transform.position.x, currentVhicle.transform.position.y+100,currentVhicle.transform.position.z);
-		minimapCamera.transform.rotation=Quaternion.Euler(90,currentVhicle.transform.localRotation.y,currentVhicle.transform.rotation.z); // rotate the camera in world co-ordinates
+		minimapCamera.transform.rotation=Quaternion.Euler(90,currentVhicle.transform.localRotation.eulerAngles.y,currentVhicle.transform.rotation.eulerAngles.z); // rotate the camera in world co-ordinates
 
          
 			getCarAlife();
@@ -589,8 +589,7 @@ public class mainSceneScript : MonoBehaviour
 								playerWinEng.pixelInset = new Rect(-Screen.width/4 ,-Screen.height/4,Screen.width/2,Screen.height/2);
 								playerWinEng.gameObject.SetActive(true);
 							}
-							 // In this mode the win pays out only when careerMode is 1, and the
-							 // loss only when careerMode is 0.
+							 // In this mode the win and the loss pay out only when careerMode is 1.
 							 if(careerMode==1){
 								PlayerPrefs.SetInt("playerMoney", PlayerPrefs.GetInt("playerMoney")+150);
 								PlayerPrefs.SetInt("playerMoney", PlayerPrefs.GetInt("playerMoney")+currentVhicle.GetComponent<CarControl>().roundMoney);
@@ -610,7 +609,7 @@ public class mainSceneScript : MonoBehaviour
 								playerLooseEng.pixelInset = new Rect(-Screen.width/4 ,-Screen.height/4,Screen.width/2,Screen.height/2);
 								playerLooseEng.gameObject.SetActive(true);
 							}
-							if(careerMode==0){
+							if(careerMode==1){
 								 PlayerPrefs.SetInt("playerMoney", PlayerPrefs.GetInt("playerMoney")+currentVhicle.GetComponent<CarControl>().roundMoney);
 								 roundMoneyText.text="Bonus: +"+currentVhicle.GetComponent<CarControl>().roundMoney.ToString()+"$";
 								 roundMoneyText.gameObject.SetActive(true);

@@ -104,6 +104,9 @@ public class JobTests
 		Assert.Equal(1, PlayerPrefs.GetInt("carIndex"));
 		h = new Host();
 		h.Run("load garage");
+		h.Run("tap 740 215");
+		Assert.Contains("button \"Car is locked Complete level 5 to unlock\"", h.Run("show"));
+		Assert.DoesNotContain("level loading", h.Run("tap 700 420"));
 		Assert.Contains("level mainMenu", h.Run("tap 50 420"));
 	}
 

@@ -68,8 +68,8 @@ public class RuleTests
 
 		Assert.Equal("197 5 1 win Bonus: +7$", Round(2, 1, true));
 		Assert.Equal("40 0 0 win", Round(2, 0, true));
-		Assert.Equal("40 0 0 loss", Round(2, 1, false));
-		Assert.Equal("47 0 0 loss Bonus: +7$", Round(2, 0, false));
+		Assert.Equal("47 0 0 loss Bonus: +7$", Round(2, 1, false));
+		Assert.Equal("40 0 0 loss", Round(2, 0, false));
 
 		for (int mode = 3; mode <= 4; mode++)
 		{
