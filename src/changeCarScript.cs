@@ -91,9 +91,9 @@ public class changeCarScript : MonoBehaviour {
 			}
 		}
 		
-		Vector3 temp = mainTexture.transform.position;
-		temp.z = -8f;
-		mainTexture.transform.position = temp;
+		Vector3 texturePosition = mainTexture.transform.position;
+		texturePosition.z = -8f;
+		mainTexture.transform.position = texturePosition;
 		
 		// A full-width bar one tenth of the screen high, so 800x480 gives Rect(-400, 192, 800,
 		// 48).

@@ -11,9 +11,9 @@ public class mainMenuScript : MonoBehaviour {
 
 	void Start () {
 		Time.timeScale = 1;
-		Vector3 src_0 = mainTexture.transform.position;
-		src_0.z = -8.0f;
-		mainTexture.transform.position = src_0;
+		Vector3 texturePosition = mainTexture.transform.position;
+		texturePosition.z = -8.0f;
+		mainTexture.transform.position = texturePosition;
 		// This is a centred inset covering the whole screen; on 800x480 it is (-400,-240,800,480).
 		mainTexture.pixelInset = new Rect(-(Screen.width /2),-(Screen.height/2),Screen.width,Screen.height);
 		loadingEffect.SetActive(false);
