@@ -327,28 +327,28 @@ public class mainSceneScript : MonoBehaviour
 	fivePoints.pixelOffset=new Vector2(Screen.width/4,Screen.height/4);
 	// Font sizes scale with screen height. On a 720 px screen this is 60 px, roundMoneyText is 72
 	// and countDownText is 102.
-	fivePoints.fontSize=(int)Screen.height/12;
+	fivePoints.fontSize=Screen.height/12;
 		
 
 	roundMoneyText.pixelOffset=new Vector2(Screen.width/2.5f,Screen.height/4);
-	roundMoneyText.fontSize=(int)Screen.height/10;
+	roundMoneyText.fontSize=Screen.height/10;
 	roundMoneyText.gameObject.SetActive(false);
 
 	currentMoney.pixelOffset=new Vector2(-Screen.width/4,Screen.height/2.6f);
-	currentMoney.fontSize=(int)Screen.height/10;
+	currentMoney.fontSize=Screen.height/10;
 
 	lapsCount.pixelOffset=new Vector2(-Screen.width/4,Screen.height/2.8f);
-	lapsCount.fontSize=(int)Screen.height/15;
+	lapsCount.fontSize=Screen.height/15;
 
 	multiplyDisplay.pixelOffset=new Vector2(-Screen.width/4,Screen.height/3.5f);
-	multiplyDisplay.fontSize=(int)Screen.height/15;
+	multiplyDisplay.fontSize=Screen.height/15;
 
 	stuntRewardText.pixelOffset=new Vector2(0,0);
-	stuntRewardText.fontSize=(int)Screen.height/7;
+	stuntRewardText.fontSize=Screen.height/7;
 	stuntRewardText.gameObject.SetActive(false);
 
 	countDownText.pixelOffset=new Vector2(0,Screen.height/5);
-	countDownText.fontSize=(int)Screen.height/7;
+	countDownText.fontSize=Screen.height/7;
 
 
 	if(gameMode==0)
@@ -724,7 +724,7 @@ public class mainSceneScript : MonoBehaviour
     /// </summary>
     void AutoResize(float screenWidth, float screenHeight)
     {
-        Vector3 scale = new Vector3((float)(Screen.width / screenWidth), (float)(Screen.height / screenHeight) , 1);
+        Vector3 scale = new Vector3(Screen.width / screenWidth, Screen.height / screenHeight, 1);
         GUI.matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, scale);
     }
     
