@@ -262,7 +262,7 @@ public class CarControl : MonoBehaviour {
 
 			hitPoints -= lastReceivedDamage;
 
-			GameObject spark = Instantiate(sparks,point ,transform.rotation) as GameObject;
+			Instantiate(sparks,point ,transform.rotation);
 
 			if (human)
 			{
@@ -455,7 +455,7 @@ public class CarControl : MonoBehaviour {
 				
 				if (Mathf.Abs(inputSteer)<1)
 				{
-					inputTorque = (1);
+					inputTorque = 1;
 				}
 				else
 				{
@@ -513,7 +513,7 @@ public class CarControl : MonoBehaviour {
 							
 							if (Mathf.Abs(inputSteer)<1)
 							{
-								inputTorque = (1);
+								inputTorque = 1;
 							}
 							else
 							{
@@ -595,7 +595,7 @@ public class CarControl : MonoBehaviour {
 	
 					if (Mathf.Abs(inputSteer)<1)
 					{
-						inputTorque = (1);
+						inputTorque = 1;
 					}
 					else
 					{
@@ -669,7 +669,7 @@ public class CarControl : MonoBehaviour {
 
 
 
-		// Stays In Validone	
+		// check stop
 
 
 		if ((Mathf.Abs(sqrvelz) < 5)&&(isGameStart))
