@@ -242,7 +242,7 @@ public class mainSceneScript : MonoBehaviour
 			// this bot.
 			bots[0].GetComponent<CarControl>().human=false;
 			bots[0].GetComponent<GetMobileInput>().human=false;
-			bots[0].GetComponent<CarControl>().carHealth = GameObject.Find("bot" + (1).ToString() + "health");
+			bots[0].GetComponent<CarControl>().carHealth = GameObject.Find("bot1health");
 			bots[0].GetComponent<CarControl>().marker.GetComponent<Renderer>().material.color=Color.red;
 
 		}
