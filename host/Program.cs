@@ -182,7 +182,7 @@ public class Host
 	{
 		changeCarScript garage = new GameObject("changeCarScript").AddComponent<changeCarScript>();
 		garage.cars = new GameObject[12];
-		for (int i = 0; i < 12; i++)
+		for (int i = 0; i < garage.cars.Length; i++)
 			garage.cars[i] = (GameObject)Engine.resources["Cars/car" + (i + 1) + "RccPrefab"];
 		garage.carPrices = new int[12];
 		// Cars 2, 3 and 4 stay locked until tracks 5, 10 and 15 are solved.
@@ -215,7 +215,7 @@ public class Host
 		race.playerResps = new GameObject[5];
 		// The bots' spawn points lie behind resp0, two abreast.
 		race.playerResps[0] = Make("resp0", 0, 0, 0);
-		for (int i = 1; i < 5; i++)
+		for (int i = 1; i < race.playerResps.Length; i++)
 			race.playerResps[i] = Make("resp" + i, i % 2 == 1 ? -6 : 6, 0, -10 * ((i + 1) / 2));
 		for (int i = 1; i <= 4; i++)
 			Make("bot" + i + "health", 0, 0, 0).AddComponent<Renderer>();
@@ -223,10 +223,10 @@ public class Host
 
 		// Ahead of resp0, on a straight line.
 		wayPointScript[] checkpoints = new wayPointScript[3];
-		for (int i = 0; i < 3; i++)
+		for (int i = 0; i < checkpoints.Length; i++)
 			checkpoints[i] = Prop("0" + i, "checkpoint", 20 + 20 * i, 3, true).AddComponent<wayPointScript>();
-		for (int i = 0; i < 3; i++)
-			checkpoints[i].nextTargets = new GameObject[] { checkpoints[(i + 1) % 3].gameObject };
+		for (int i = 0; i < checkpoints.Length; i++)
+			checkpoints[i].nextTargets = new GameObject[] { checkpoints[(i + 1) % checkpoints.Length].gameObject };
 		race.start = checkpoints[0].gameObject;
 		race.finish = checkpoints[0].gameObject;
 		Prop("healthBonus", "bonus", 80, 2, true).AddComponent<bonusScript>().bonusType = bonusScript.BonusType.health;
