@@ -57,7 +57,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job01_MainMenu()
+	public void MainMenu()
 	{
 		Host h = new Host();
 		Assert.Contains("texture mainTexture 0 0 800 480", h.Run("show"));
@@ -75,7 +75,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job02_Garage()
+	public void Garage()
 	{
 		Host h = new Host();
 		h.Run("pref track5 1");
@@ -111,7 +111,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job03_RaceSetUp()
+	public void RaceSetUp()
 	{
 		Host h = Race("isButtons 0", "cameraFar 350.5");
 		Assert.Contains("texture buttonUp 660 280 160 160", h.Run("show"));
@@ -143,7 +143,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job04_Countdown()
+	public void Countdown()
 	{
 		Host h = Race();
 		h.Run("wait 1.5");
@@ -164,7 +164,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job05_PlayerDriving()
+	public void PlayerDriving()
 	{
 		Host h = Race();
 		Transform car = Player().transform;
@@ -192,7 +192,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job06_BotAI()
+	public void BotAI()
 	{
 		Host h = Race();
 		float[] before = new float[4];
@@ -228,7 +228,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job07_DamageAndRewards()
+	public void DamageAndRewards()
 	{
 		Host h = Race();
 		CarControl player = Player(), bot = Bot(0);
@@ -255,7 +255,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job08_CheckpointsAndLaps()
+	public void CheckpointsAndLaps()
 	{
 		Host h = Race();
 		h.Run("wait 4.5");
@@ -274,7 +274,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job09_Bonuses()
+	public void Bonuses()
 	{
 		Host h = Race();
 		CarControl player = Player();
@@ -286,7 +286,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job10_RoundEnd()
+	public void RoundEnd()
 	{
 		Host h = Race();
 		for (int i = 0; i < 3; i++)
@@ -301,7 +301,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job11_Pause()
+	public void Pause()
 	{
 		Host h = Race();
 		h.Run("wait 2");
@@ -322,7 +322,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job12_GameOverPanel()
+	public void GameOverPanel()
 	{
 		Host h = Race();
 		Player().hitPoints = -1;
@@ -344,7 +344,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job13_ResetCar()
+	public void ResetCar()
 	{
 		Host h = Race("isEnglish 1");
 		h.Run("wait 5");
@@ -361,7 +361,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job14_Hud()
+	public void Hud()
 	{
 		Host h = Race("careerMode 1", "gameMode 2");
 		CarControl player = Player();
@@ -388,7 +388,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job15_GunTrap()
+	public void GunTrap()
 	{
 		Host h = Race();
 		CarControl player = Player();
@@ -400,7 +400,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Job16_BreakableSign()
+	public void BreakableSign()
 	{
 		Host h = Race();
 		GameObject sign = GameObject.Find("sign");
